@@ -18,7 +18,9 @@ public class JobTests {
 		return state;
 	}
 
-	static string[] Hold (string keys, int frames) { return Enumerable.Repeat(keys, frames).ToArray(); }
+	static void Hold (string keys, int frames) {
+		for (int i = 0; i < frames; i++) Program.Frame(keys);
+	}
 	static T Of<T> (string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
 	static Transform Cam { get { return GameObject.Find("Main Camera").transform; } }
 
@@ -71,7 +73,7 @@ public class JobTests {
 			Assert.Equal(view.position, Cam.position);
 			Assert.NotEqual(view.eulerAngles.y, Cam.eulerAngles.y, 1);
 		}
-		foreach (string line in Hold("", 100)) Program.Frame(line);
+		Hold("", 100);
 		Assert.Equal(90, Cam.eulerAngles.y, 1);
 		Program.Frame("Camera");
 		Assert.Equal(5, FromPivot("Motorbike1"), 3);
@@ -83,12 +85,12 @@ public class JobTests {
 		Of<Transform>("Motorbike1").eulerAngles = new Vector3(0, 90, 0);
 		Program.Frame("");
 		Assert.InRange(Cam.eulerAngles.y, 0.1f, 80);
-		foreach (string line in Hold("", 200)) Program.Frame(line);
+		Hold("", 200);
 		Assert.Equal(new Vector3(20, 90, 0).ToString(), Cam.eulerAngles.ToString());
 		Assert.True(Cam.position.x < 0);
 		Assert.Equal(5, FromPivot("Motorbike1"), 3);
 
-		foreach (string line in Hold("DownArrow", 200)) Program.Frame(line);
+		Hold("DownArrow", 200);
 		Assert.Equal(0, Of<BikeControl>("Motorbike1").currentGear);
 		Assert.Equal(270, Cam.eulerAngles.y, 1);
 	}
@@ -103,7 +105,8 @@ public class JobTests {
 
 	[Fact]
 	public void FieldOfViewFollowsSpeedWithinTheClamp () {
-		Play(1, Hold("UpArrow", 10));
+		Play(1);
+		Hold("UpArrow", 10);
 		BikeControl bike = Of<BikeControl>("Motorbike1");
 		Assert.Equal(bike.speed / 10 + 60, Cam.camera.fieldOfView, 3);
 		bike.speed = 500;
@@ -113,7 +116,8 @@ public class JobTests {
 
 	[Fact]
 	public void BlurRisesWithNitroAndFallsWithout () {
-		Play(1, Hold("LeftShift", 30));
+		Play(1);
+		Hold("LeftShift", 30);
 		float nitro = Of<MotionBlur>("Main Camera").blurAmount;
 		Assert.InRange(nitro, 0.7f, 0.8f);
 		Program.Frame("");
@@ -124,7 +128,8 @@ public class JobTests {
 	[InlineData("R")]
 	[InlineData("Restart")]
 	public void RestartReloadsTheSceneWithTheSavedBike (string word) {
-		Play(1, Hold("UpArrow", 5));
+		Play(1);
+		Hold("UpArrow", 5);
 		GameObject before = GameObject.Find("Motorbike1");
 		PlayerPrefs.SetInt("MotorChoosed", 3);
 		Program.Frame(word);
@@ -155,18 +160,19 @@ public class JobTests {
 
 	[Fact]
 	public void OnlyTheActiveBikeRidesOnTheKeys () {
-		Play(2, Hold("UpArrow", 100));
+		Play(2);
+		Hold("UpArrow", 100);
 		BikeControl bike = Of<BikeControl>("Motorbike2");
 		Assert.Equal(new[] { 0f, 120, 0 }, bikes.Select(b => Of<BikeControl>(b).speed));
 		Assert.Equal(1, bike.currentGear);
-		foreach (string line in Hold("UpArrow LeftShift", 20)) Program.Frame(line);
+		Hold("UpArrow LeftShift", 20);
 		Assert.Equal(bike.bikeSetting.shiftPower, bike.curTorque);
 		Assert.Equal(150, bike.speed);
-		foreach (string line in Hold("DownArrow", 10)) Program.Frame(line);
+		Hold("DownArrow", 10);
 		Assert.Equal(bike.bikeSetting.bikePower, bike.curTorque);
 		Assert.Equal(126, bike.speed, 3);
 		Assert.Equal(1, bike.currentGear);
-		foreach (string line in Hold("", 100)) Program.Frame(line);
+		Hold("", 100);
 		Assert.Equal(0, bike.speed);
 		Program.Frame("DownArrow");
 		Assert.Equal(0, bike.currentGear);
