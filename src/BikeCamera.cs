@@ -333,7 +333,7 @@ public class BikeCamera : MonoBehaviour {
 
 		// The target can change through ButtonMotorChange, so the control is looked up again every
 		// frame instead of being cached.
-		BikeControl bikeControl = (BikeControl)target.GetComponent("BikeControl");
+		BikeControl bikeControl = target.GetComponent<BikeControl>();
 
 		
 		//Adjust the value of the field of view (FOV) in the camera based on the speed of the bike
@@ -343,9 +343,9 @@ public class BikeCamera : MonoBehaviour {
 		
 		//Adjust the blur depend of nitro
 		if(bikeControl.curTorque == bikeControl.bikeSetting.shiftPower){
-			((MotionBlur)transform.GetComponent("MotionBlur")).blurAmount = Mathf.Lerp(((MotionBlur)transform.GetComponent("MotionBlur")).blurAmount, 0.8f, Time.deltaTime*5);
+			GetComponent<MotionBlur>().blurAmount = Mathf.Lerp(GetComponent<MotionBlur>().blurAmount, 0.8f, Time.deltaTime*5);
 		}else{
-			((MotionBlur)transform.GetComponent("MotionBlur")).blurAmount = Mathf.Lerp(((MotionBlur)transform.GetComponent("MotionBlur")).blurAmount, 0, Time.deltaTime*1);
+			GetComponent<MotionBlur>().blurAmount = Mathf.Lerp(GetComponent<MotionBlur>().blurAmount, 0, Time.deltaTime*1);
 		}
 	
 		

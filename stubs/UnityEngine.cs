@@ -45,7 +45,6 @@ namespace UnityEngine {
 		}
 
 		public T GetComponent<T> () where T : Component { return components.OfType<T>().FirstOrDefault(); }
-		public Component GetComponent (string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 
 		string path { get { return (transform.parent == null ? "" : transform.parent.gameObject.path) + "/" + name; } }
 
@@ -64,7 +63,6 @@ namespace UnityEngine {
 		public Transform transform { get { return gameObject.transform; } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent (string type) { return gameObject.GetComponent(type); }
 	}
 
 	public class Behaviour : Component {
