@@ -377,11 +377,6 @@ public class BikeCamera : MonoBehaviour {
 			float yAngle = Mathf.SmoothDampAngle(transform.eulerAngles.y, target.eulerAngles.y+backAngle, ref yVelocity, smooth);
 			
 			//Set camera position depend of rotation and calculate desired
-			Vector3 position = target.position;
-			// This position is computed but never assigned. The final position is set after the
-			// line-of-sight check below.
-			position += Quaternion.Euler(0, yAngle, 0) * new Vector3(0, 0, -distance);
-		
 			transform.eulerAngles = new Vector3(Angle,yAngle , 0);
 	
 			//Avoid camera colliding with others gameobjet
