@@ -205,8 +205,7 @@ public class BikeCamera : MonoBehaviour {
 	}
 	
 	public void ButtonGUIGameCamera(){
-		// The click only raises a flag. Update consumes it on the next frame together with the C
-		// key.
+		// The click only raises a flag. Update consumes it together with the C key.
 		cameraButtonClicked = true;
 	}
 	
